@@ -1,0 +1,66 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+[RequireComponent(typeof(SpriteRenderer))]
+public class SpriteController : MonoBehaviour
+{
+    [SerializeField] private SpriteRenderer unity_sprite;
+
+    public List<Sprite> sprites;
+    private List<string> name = new List<string>();
+
+    #region [PublicMethod]
+    private void Awake()
+    {
+        for (int i = 0; i < sprites.Count; i++)
+        {
+            name.Add(sprites[i].name);
+        }
+    }
+
+    /// <summary>
+    /// With duplicate names the first match wins. An unknown name only logs and keeps the current
+    /// sprite.
+    /// </summary>
+    public void Change(string sprite_name)
+    {
+        for (int i = 0; i < sprites.Count; i++)
+        {
+            if (name[i] == sprite_name)
+            {
+                unity_sprite.sprite = sprites[i];
+                return;
+            }
+        }
+
+        Debug.Log("Error: " + sprite_name + " is not.");
+    }
+
+    public void ChangeNum(int num)
+    {
+        unity_sprite.sprite = sprites[num];
+    }
+
+    public string GetNowSprite()
+    {
+        return unity_sprite.sprite.name;
+    }
+
+    /// <summary>
+    /// Matches by name, so duplicate names give the first index. Returns -1 when the shown sprite
+    /// is not in the list.
+    /// </summary>
+    public int GetNowSpriteNum()
+    {
+        for (int i = 0; i < sprites.Count; i++)
+        {
+            if (name[i] == unity_sprite.sprite.name)
+            {
+                return i;
+            }
+        }
+
+        return -1;
+    }
+    #endregion
+}
