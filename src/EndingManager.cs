@@ -1,9 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
-using floor_position;
-using UI.Core;
 
 public class EndingManager : GameManager
 {

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using UnityEngine.UI;
 using UnityEngine;
 
 /// <summary>
@@ -192,7 +191,7 @@ public class Manager01 : GameManager {
 
     public void UsePass() {
         if (item.item_state.Contains("item_pass_01")) { 
-            ItemUse("item_glove_01");
+            ItemUse("item_pass_01");
 
             StartCoroutine(ClearEvent());
         }

@@ -1,7 +1,6 @@
 using Act;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Shows portraits in three fixed slots and gives names by tag.

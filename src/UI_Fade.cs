@@ -8,7 +8,7 @@ public class UI_Fade : MonoBehaviour {
     public TweenAlpha tween;
 
     //フェードの初期化  alphaが「全面に出ていい不透明度」
-    public void Init (float alpha) {
+    public void Init (float alpha = 0) {
         tween.from = 0;
         tween.to = alpha;
         tween.duration = 0.001f;
@@ -17,7 +17,7 @@ public class UI_Fade : MonoBehaviour {
     }
 
     //フェードインの処理
-    public IEnumerator FadeIn (float duration, float alpha = 0) {
+    public IEnumerator FadeIn (float duration = 1f, float alpha = 0) {
         // The collider, if there is one, is switched on before fading in, so the panel takes
         // presses from the start.
         if (tween.GetComponent<Collider2D> () != null) {
@@ -33,7 +33,7 @@ public class UI_Fade : MonoBehaviour {
     }
 
     //フェードアウトの処理
-    public IEnumerator FadeOut (float duration, float alpha = 1) {
+    public IEnumerator FadeOut (float duration = 1f, float alpha = 1) {
         tween.from = alpha;
         tween.to = 0;
         tween.duration = duration;
