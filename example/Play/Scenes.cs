@@ -13,6 +13,12 @@ namespace Play
             ["Select"] = Select.Build,
             ["Ending"] = Ending.Build,
             ["Stage00"] = Stage00.Build,
+            ["Stage01"] = Stage01.Build,
+            ["Stage02"] = Stage02.Build,
+            ["Stage03"] = Stage03.Build,
+            ["Stage04"] = Stage04.Build,
+            ["Stage05"] = Stage05.Build,
+            ["Stage07"] = Stage07.Build,
         };
 
         /// <summary>The engine's scene builder: false for a scene not in the table.</summary>
