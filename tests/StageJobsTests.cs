@@ -4,6 +4,7 @@ using UnityEngine;
 using Xunit;
 
 // DESIGN.md section 7, jobs 4 to 11 (a stage's common parts), played on Stage00 through Play's Host.
+// Job 12, the Stage00 test scene itself: its item get and use in Job07, its clear in Job10.
 public class StageJobsTests : PlayTest
 {
     [Fact]
