@@ -45,10 +45,10 @@ public class ComponentsTests : IDisposable
     public void Fishing_PressInTheBiteWindowCatchesAFishAndClears()
     {
         Fishing f = MakeFishing();
-        // The bite comes 5.75 to 6.75 s after the cast; the button shows for the window.
+        // The bite comes 6.25 to 7.25 s after the cast; the button shows for the window.
         int frames = 0;
         while (!f.btn_fish.activeSelf && frames++ < 60 * 8) Engine.Frame();
-        Assert.InRange(frames / 60f, 5.7f, 7f);
+        Assert.InRange(frames / 60f, 6.2f, 7.3f);
         Assert.True(f.line.activeSelf);
         f.BtnFish();
         Assert.False(f.btn_fish.activeSelf);
