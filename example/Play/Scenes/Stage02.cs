@@ -76,16 +76,7 @@ namespace Play
             m.st02_input.answer_text = CODE;
             Rig.Event(m.st02_input, "clear").AddListener(m.InputClear01);
             Rig.Event(m.st02_input, "faild").AddListener(m.InputFaild01);
-            m.st02_input_btns = new GameObject[10];
-            for (int i = 0; i < 10; i++)
-            {
-                int n = i;
-                int slot = i == 0 ? 10 : i - 1;   // 1 2 3 / 4 5 6 / 7 8 9 / - 0 -
-                GameObject key = Rig.Thing("Key" + i, m.st02_input_obj.transform, -130 + 130 * (slot % 3), 195 - 130 * (slot / 3), () => m.InputAction01(n), 120, 120);
-                key.transform.localPosition += new Vector3(0, 0, -0.5f);
-                key.AddComponent<SpriteRenderer>().enabled = false;   // the press flash
-                m.st02_input_btns[i] = key;
-            }
+            m.st02_input_btns = Rig.Keys(m.st02_input_obj.transform, "Key", 130, 195, -0.5f, m.InputAction01);
             // The box stays shut until the keypad opens it.
             r.up.sc04_box_open[1].GetComponent<Collider>().enabled = false;
         }

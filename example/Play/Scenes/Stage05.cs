@@ -70,17 +70,9 @@ namespace Play
             m.st05_input_02.answer_text = CODE;
             Rig.Event(m.st05_input_02, "clear").AddListener(m.InputClear02);
             Rig.Event(m.st05_input_02, "faild").AddListener(m.InputFaild02);
-            m.st05_input_btns = new GameObject[10];
-            for (int i = 0; i < 10; i++)
-            {
-                int n = i;
-                // 1 2 3 / 4 5 6 / 7 8 9 / 0, clear of room 4's objects: after a wrong code FaildAction's
-                // EventMode(false) leaves the screen blocker off while the keypad is still open.
-                float x = n == 0 ? 0 : -190 + 190 * ((n - 1) % 3), y = n == 0 ? -240 : 330 - 190 * ((n - 1) / 3);
-                GameObject key = Rig.Thing("St05_Key_" + n, pad.transform, x, y, () => m.InputAction02(n), 160, 160);
-                key.AddComponent<SpriteRenderer>().enabled = false;
-                m.st05_input_btns[n] = key;
-            }
+            // Clear of room 4's objects: after a wrong code FaildAction's EventMode(false) leaves the
+            // screen blocker off while the keypad is still open.
+            m.st05_input_btns = Rig.Keys(pad.transform, "St05_Key_", 190, 330, 0, m.InputAction02);
         }
 
         /// <summary>
