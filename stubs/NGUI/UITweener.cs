@@ -11,8 +11,6 @@ public abstract class UITweener : MonoBehaviour
     float mFactor;
     int mDirection = 1;
 
-    // 0 at the start (from), 1 at the end (to).
-    public float tweenFactor { get { return mFactor; } set { mFactor = Clamp01(value); Apply(mFactor); } }
     // 1 while playing forward, -1 while playing in reverse.
     public int direction { get { return mDirection; } }
 

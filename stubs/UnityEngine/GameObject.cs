@@ -86,7 +86,7 @@ namespace UnityEngine
     }
 
     // Position is parent's position plus local; rotation and scale are data only.
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Transform parentT;
         readonly List<Transform> children = new List<Transform>();
@@ -105,7 +105,6 @@ namespace UnityEngine
         public Transform root { get { return parentT == null ? this : parentT.root; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)

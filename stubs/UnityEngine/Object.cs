@@ -24,7 +24,6 @@ namespace UnityEngine
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-        public static void Destroy(Object obj) { Engine.Destroy(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -63,7 +62,7 @@ namespace UnityEngine
                     if (f.GetValue(o) != null || ft.IsAbstract) continue;
                     if (ft == typeof(string)) f.SetValue(o, "");
                     else if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
-                    else if (typeof(Events.UnityEventBase).IsAssignableFrom(ft) || (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
+                    else if (ft == typeof(Events.UnityEvent) || (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
                         f.SetValue(o, Activator.CreateInstance(ft));
                 }
         }

@@ -47,7 +47,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
@@ -67,7 +66,7 @@ namespace UnityEngine
                     Bounds b = col.bounds;
                     float distance = System.Math.Abs(b.center.z - ray.origin.z);
                     if (!b.ContainsXY(ray.origin) || distance > maxDistance || (found && b.center.z >= hitInfo.point.z)) continue;
-                    hitInfo = new RaycastHit { collider = col, point = new Vector3(ray.origin.x, ray.origin.y, b.center.z), distance = distance };
+                    hitInfo = new RaycastHit { collider = col, point = new Vector3(ray.origin.x, ray.origin.y, b.center.z) };
                     found = true;
                 }
             }
