@@ -16,10 +16,9 @@ namespace UnityEngine
         internal static readonly List<MonoBehaviour> unawoken = new List<MonoBehaviour>();
         internal static readonly List<MonoBehaviour> unstarted = new List<MonoBehaviour>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly List<Object> toDestroy = new List<Object>();
         static readonly Dictionary<(Type, string, Type), MethodInfo> methods = new Dictionary<(Type, string, Type), MethodInfo>();
         internal static string activeScene = "";
-        internal static bool building, inFrame;
+        internal static bool building;
         internal static int frameCount, tapFrame = -1;
         internal static double time;
         internal static Vector3 mousePosition;
@@ -59,33 +58,26 @@ namespace UnityEngine
             RunAwakes(null);
         }
 
-        /// <summary>Runs one frame: scene load, Awake/Start, input, FixedUpdate, Update, coroutines, LateUpdate, destroys.</summary>
+        /// <summary>Runs one frame: scene load, Awake/Start, input, FixedUpdate, Update, coroutines, LateUpdate.</summary>
         public static void Frame()
         {
             LoadPending();
-            inFrame = true;
-            try
+            frameCount++;
+            time = frameCount / 60.0;
+            RunAwakes(null);
+            RunStarts();
+            if (tapPending)
             {
-                frameCount++;
-                time = frameCount / 60.0;
-                RunAwakes(null);
-                RunStarts();
-                if (tapPending)
-                {
-                    tapPending = false;
-                    tapFrame = frameCount;
-                    mousePosition = tapPoint;
-                    MouseMessages(tapPoint);
-                }
-                Broadcast("FixedUpdate");
-                Broadcast("Update");
-                foreach (Coroutine c in coroutines.ToArray())
-                    if (!c.done && c.waitingOn == null && c.yieldFrame < frameCount && time + 1e-6 >= c.resumeTime) Step(c);
-                Broadcast("LateUpdate");
-                foreach (Object o in toDestroy.ToArray()) DestroyNow(o);
-                toDestroy.Clear();
+                tapPending = false;
+                tapFrame = frameCount;
+                mousePosition = tapPoint;
+                MouseMessages(tapPoint);
             }
-            finally { inFrame = false; }
+            Broadcast("FixedUpdate");
+            Broadcast("Update");
+            foreach (Coroutine c in coroutines.ToArray())
+                if (!c.done && c.waitingOn == null && c.yieldFrame < frameCount && time + 1e-6 >= c.resumeTime) Step(c);
+            Broadcast("LateUpdate");
             LoadPending();
         }
 
@@ -126,10 +118,10 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject g in objects.ToArray()) if (!g.destroyed) DestroyNow(g);
-            objects.Clear(); behaviours.Clear(); unawoken.Clear(); unstarted.Clear(); coroutines.Clear(); toDestroy.Clear();
+            objects.Clear(); behaviours.Clear(); unawoken.Clear(); unstarted.Clear(); coroutines.Clear();
             activeScene = "";
             pendingScene = null;
-            building = inFrame = tapPending = false;
+            building = tapPending = false;
             frameCount = 0;
             tapFrame = -1;
             time = 0;
@@ -266,26 +258,13 @@ namespace UnityEngine
             foreach (Transform child in t.Children) StopCoroutinesUnder(child);
         }
 
-        internal static void Destroy(Object o)
+        static void DestroyNow(GameObject g)
         {
-            if (o == null) return;
-            if (inFrame) toDestroy.Add(o); else DestroyNow(o);
-        }
-
-        static void DestroyNow(Object o)
-        {
-            if (o == null) return;
-            if (o is GameObject g)
-            {
-                foreach (Transform child in g.transform.Children.ToArray()) DestroyNow(child.gameObject);
-                foreach (Component c in g.components) Gone(c);
-                g.transform.Detach();
-                objects.Remove(g);
-                g.destroyed = true;
-            }
-            else if (o is Transform) Debug.LogError("Can't destroy Transform component of '" + o.name + "'.");
-            else if (o is Component c) { c.gameObject.components.Remove(c); Gone(c); }
-            else o.destroyed = true;
+            foreach (Transform child in g.transform.Children.ToArray()) DestroyNow(child.gameObject);
+            foreach (Component c in g.components) Gone(c);
+            g.transform.Detach();
+            objects.Remove(g);
+            g.destroyed = true;
         }
 
         static void Gone(Component c)

@@ -50,11 +50,6 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines.ToArray()) if (c.routine == routine) Engine.Stop(c);
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && routine.owner == this) Engine.Stop(routine);
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in coroutines.ToArray()) Engine.Stop(c);
