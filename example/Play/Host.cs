@@ -154,22 +154,12 @@ namespace Play
             return g;
         }
 
-        /// <summary>What a tap at p reaches: the topmost 2D collider, else the nearest 3D one.</summary>
-        public static GameObject Hit(Vector3 p)
-        {
-            Collider2D c2 = Physics2D.OverlapPoint(p);
-            if (c2 != null) return c2.gameObject;
-            Camera cam = Camera.main;
-            if (cam != null && Physics.Raycast(cam.ScreenPointToRay(p), out RaycastHit hit, Mathf.Infinity)) return hit.collider.gameObject;
-            return null;
-        }
-
         void Tap(string name)
         {
             GameObject g = Shown(name);
             if (g == null) return;
             Vector3 p = g.transform.position;
-            GameObject hit = Hit(p);
+            GameObject hit = Engine.Hit(p);
             Console.WriteLine("hit " + (hit == null ? "nothing" : hit.name));
             Engine.Tap(new Vector3(p.x, p.y, 0));
             Engine.Run(STEP);
@@ -190,7 +180,7 @@ namespace Play
             List<string> buttons = new List<string>(), things = new List<string>();
             foreach (GameObject g in Engine.Objects)
             {
-                if (!IsShown(g) || Rig.covers.Contains(g) || Hit(g.transform.position) != g) continue;
+                if (!IsShown(g) || Rig.covers.Contains(g) || Engine.Hit(g.transform.position) != g) continue;
                 if (g.GetComponent<UnityEventTrigger>() != null && g.GetComponent<Collider2D>() != null) buttons.Add(g.name);
                 else if (g.GetComponent<Collider>() != null) things.Add(g.name);
             }

@@ -181,16 +181,19 @@ namespace UnityEngine
                 if (b.started && !b.destroyed && b.isActiveAndEnabled) Send(b, message);
         }
 
-        static void MouseMessages(Vector3 point)
+        /// <summary>What a tap at the screen point reaches: the topmost 2D collider, else the nearest 3D one.</summary>
+        public static GameObject Hit(Vector3 point)
         {
             Collider2D hit2d = Physics2D.OverlapPoint(point);
-            GameObject target = hit2d != null ? hit2d.gameObject : null;
-            if (target == null)
-            {
-                Camera cam = Camera.main;
-                Ray ray = cam != null ? cam.ScreenPointToRay(point) : new Ray(point, new Vector3(0, 0, 1));
-                if (Physics.Raycast(ray, out RaycastHit hit, Mathf.Infinity)) target = hit.collider.gameObject;
-            }
+            if (hit2d != null) return hit2d.gameObject;
+            Camera cam = Camera.main;
+            Ray ray = cam != null ? cam.ScreenPointToRay(point) : new Ray(point, new Vector3(0, 0, 1));
+            return Physics.Raycast(ray, out RaycastHit hit, Mathf.Infinity) ? hit.collider.gameObject : null;
+        }
+
+        static void MouseMessages(Vector3 point)
+        {
+            GameObject target = Hit(point);
             if (target == null) return;
             SendTo(target, "OnMouseDown");
             SendTo(target, "OnMouseUp");
