@@ -29,6 +29,7 @@ public class Stage02Tests : PlayTest
         Assert.Contains("BtnYes BtnNo", Do("tap BtnBack", "look"));
         Do("tap BtnYes", "wait 3");
         Assert.Equal("BaseBall", Game.up_screen.now_up);
+        Assert.DoesNotContain("BtnBack", Look());
         for (int i = 0; i < 3; i++) AtBat(null, 6);
         Assert.Contains("close-up TextShow\ntext \"Yakiu 14\"", Do("wait 3", "look"));
 

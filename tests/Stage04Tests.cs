@@ -47,7 +47,7 @@ public class Stage04Tests : PlayTest
         Do("tap Sc02_Move", "wait 2", "tap Sc03_Move", "wait 2", "tap Sc04_Book", "tap Sc04_Book_Close", "tap St04_AirPlane_02", "tap BtnYes", "wait 3", "tap BtnBack", "tap BtnBack", "tap Sc01_Move", "wait 2", "tap BtnRight", "wait 2");
         Assert.Equal("item_airplane_02", Game.item.box_state[0]);
         Do("tap St04_Boy_02", "wait 1", "tap BtnBack", "tap St04_Boy_02", "wait 1", "tap BtnBack");
-        Assert.Contains("buttons: BtnRight BtnCheck", Look());
+        Assert.Contains("buttons: BtnCheck\n", Look());
         Do("type St04_Input plane", "tap BtnCheck", "wait 1");
         Assert.Contains(Text("Stage 6"), Look());
         Do("tap BtnBack", "tap St04_Boy_02", "wait 1", "tap BtnBack", "type St04_Input sky", "tap BtnCheck", "wait 1", "tap BtnTap", "wait 1");
