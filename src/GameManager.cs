@@ -243,7 +243,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
                 {
                     case 1:
                         StartCoroutine(LocationFade(0));
-                        break;
+                        return;
                     case 2:
                         StartCoroutine(LocationFade(1));
                         // The fade coroutine updates the location text, the move buttons and
@@ -264,10 +264,10 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
                 {
                     case 0:
                         StartCoroutine(LocationFade(1));
-                        break;
+                        return;
                     case 1:
                         StartCoroutine(LocationFade(2));
-                        break;
+                        return;
                     case 5:
                         StartCoroutine(LocationFade(3));
                         return;

@@ -84,9 +84,9 @@ public class ItemManager : MonoBehaviour {
         for (int i = 0; i < box_state.Count; i++) {
             //ボックスとアイテム名が一致なら
             if (box_state[i] == item_name) {
-                // Clears the selection before box_state is reset, because ChangeItemState still
-                // reads the item name from box_state.
-                ChangeItemState (i, "none");
+                // Clears the selection, when this box holds it, before box_state is reset, because
+                // ChangeItemState still reads the item name from box_state.
+                if (pre_item_state == i) ChangeItemState (i, "none");
                 box_state[i] = "none";
                 item_sprite[i].enabled = false;
                 item_box[i].GetComponent<Collider2D> ().enabled = false;
@@ -149,16 +149,12 @@ public class ItemManager : MonoBehaviour {
         for (int i = 0; i < item_select.Count; i++) {
             item_select[i].SetActive (false);
         }
-        // Only the names are reset here; sprites and colliders stay on, so ItemEnable still sees
-        // these boxes as full.
-        for (int i = 0; i < box_state.Count; i++) {
-            box_state[i] = "none";
-        }
     }
 
     public void ItemAllReset () {
         ItemStateReset ();
         for (int i = 0; i < box_state.Count; i++) {
+            box_state[i] = "none";
             item_sprite[i].enabled = false;
             item_box[i].GetComponent<Collider2D> ().enabled = false;
         }

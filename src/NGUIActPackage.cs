@@ -95,7 +95,7 @@ public class NGUIActPackage : MonoBehaviour
 	public bool EnableDisplay() {
         //認証中・端末にインストールされていない　かつ　出現確率だった場合
 		if( AdUtility.IsAd && !ic.isInstalled( installed )
-			&& UnityEngine.Random.Range( 1, 10 ) < rate ) {
+			&& UnityEngine.Random.Range( 0, 10 ) < rate ) {
             //マージンを設定
 			SetUniWebViewMargin();
             Debug.Log("ActAd: Display OK");

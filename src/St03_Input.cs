@@ -121,6 +121,8 @@ public class St03_Input : MonoBehaviour
             {
                 case Mode.Sprite:
                     input_objs[loop].GetComponent<SpriteController>().ChangeNum(0);
+                    change_sprt_02[loop].ChangeNum(0);
+                    change_sprt_03[loop].ChangeNum(0);
                     break;
                 case Mode.Color:
                     input_objs[loop].GetComponent<SpriteRenderer>().color = change_color[0];

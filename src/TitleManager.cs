@@ -129,6 +129,8 @@ public class TitleManager : GameManager {
             //発火
             if(actpackage.EnableDisplay()) {
                 actpackage.LoadUniWebView();
+            } else {
+                BootEvent();
             }
         } else {
             BootEvent();

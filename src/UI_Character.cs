@@ -29,8 +29,8 @@ public class UI_Character : MonoBehaviour {
     }
 
     /// <summary>
-    /// Situation strings are case-sensitive. When the requested slot's sprite is already enabled,
-    /// nothing changes for this entry and the search goes on to later entries.
+    /// Situation strings are case-sensitive. When the requested slot is already shown, nothing
+    /// changes for this entry and the search goes on to later entries.
     /// </summary>
     public void CharacterShow(SelectCharacter tag_name, string situation) {
         for (int i = 0; i < setting.Count; i++) {
@@ -42,7 +42,7 @@ public class UI_Character : MonoBehaviour {
                 } else if (situation == "TextOnly") {
                     break;
                 } else if (situation == "Left") {
-                    if (!chara_left.enabled) {
+                    if (!chara_left.gameObject.activeSelf) {
                         // A null sprite leaves the slot showing its previous sprite.
                         if (setting[i].chara_sprite != null) {
                             chara_left.sprite2D = setting[i].chara_sprite;
@@ -54,7 +54,7 @@ public class UI_Character : MonoBehaviour {
                         break;
                     }
                 } else if (situation == "Right") {
-                    if (!chara_right.enabled) {
+                    if (!chara_right.gameObject.activeSelf) {
                         if (setting[i].chara_sprite != null) {
                             chara_right.sprite2D = setting[i].chara_sprite;
                         }
@@ -64,7 +64,7 @@ public class UI_Character : MonoBehaviour {
                         break;
                     }
                 } else if (situation == "Center") {
-                    if (!chara_center.enabled) {
+                    if (!chara_center.gameObject.activeSelf) {
                         if (setting[i].chara_sprite != null) {
                             chara_center.sprite2D = setting[i].chara_sprite;
                         }

@@ -28,7 +28,16 @@ public class UI_Hint : MonoBehaviour
         ResetHintFlag();
 
         AdInterstitial.Instance.MovieDispose();
+        // Removed first, so a second Init keeps one handler.
+        AdInterstitial.OnMovieEvent -= MovieAdsEvents;
         AdInterstitial.OnMovieEvent += MovieAdsEvents;   
+    }
+
+    //__________________________________________________________________________________________________
+    // The event is static: a destroyed panel must not keep receiving it.
+    void OnDestroy()
+    {
+        AdInterstitial.OnMovieEvent -= MovieAdsEvents;
     }
 
     //__________________________________________________________________________________________________

@@ -92,7 +92,10 @@ public class UI_Text : MonoBehaviour
         #region [Scroll_conversion]
         label.text = string.Empty;
         text_completed = false;
-        StopCoroutine(coroutine);
+        if (coroutine != null)
+        {
+            StopCoroutine(coroutine);
+        }
         label.text = rebuild_text;
         text_completed = true;
         #endregion
@@ -100,7 +103,10 @@ public class UI_Text : MonoBehaviour
 
     public void StopScroll()
     {
-        StopCoroutine(coroutine);
+        if (coroutine != null)
+        {
+            StopCoroutine(coroutine);
+        }
     }
     #endregion
     #region [Original Method]
@@ -223,8 +229,8 @@ public class UI_Text : MonoBehaviour
             #region [loop]
             if (text_completed) break;
 
-            //tag skip or wait time set
-            if (scroll_text[i] == '[')
+            //tag skip or wait time set; a "[" with no "]" after it is written as a character
+            if (scroll_text[i] == '[' && scroll_text.IndexOf("]", i) != -1)
             {
                 string close_find = scroll_text.Remove(0, i);
                 string tag_set = close_find.Substring(0,

@@ -88,8 +88,8 @@ public class UpscreenManager : MonoBehaviour {
 
     //_________________________________________________________
     private void UpscreenEnable(string screen_name) {
-        float x = this.gameObject.transform.localPosition.x;
-        float y = this.gameObject.transform.localPosition.y;
+        float x = this.gameObject.transform.position.x;
+        float y = this.gameObject.transform.position.y;
 
         for (int i = 0; i < objects.Count; i++) {
             // Matches by object name. The first match wins, and an unknown name moves nothing.

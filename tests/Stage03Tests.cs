@@ -100,9 +100,9 @@ public class St03RulesTests
 
         input.ToggleInput(100);
         Assert.Equal((0, 1), (clears, faileds));
-        input.ToggleInput(101);   // reset: states and the tapped sprite back to 0, no event
+        input.ToggleInput(101);   // reset: states and all three sprites back to 0, no event
         Assert.Equal(new[] { 0, 0 }, input.input_num);
-        Assert.Equal("s0", sprt[0, 0].GetNowSprite());
+        Assert.Equal(new[] { "s0", "s0", "s0" }, Enumerable.Range(0, 3).Select(k => sprt[k, 0].GetNowSprite()));
         Assert.Equal((0, 1), (clears, faileds));
     }
 

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading;
 using Play;
 using UnityEngine;
 using Xunit;
@@ -92,6 +93,8 @@ public class StageJobsTests : PlayTest
         for (int i = 0; i < Rig.BOXES; i++) Game.ItemGet("item_" + i);   // no Stage00 tap gives more
         Assert.Contains("その番号のアイテムはデータに存在しません", Printed(() => Game.ItemGet("item_x")));
         Assert.DoesNotContain("item_x", Game.item.box_state);
+        Game.item.ItemStateReset();   // drops the selection only: the boxes keep their items
+        Assert.True(Game.item.ItemHaving("item_0") && Game.item.item_state == string.Empty);
     }
 
     [Fact]
@@ -116,6 +119,13 @@ public class StageJobsTests : PlayTest
         Do("tap BtnBack", "wait 2", "tap BtnTap");
         Assert.Equal("kenta_show", Game.ui.text.text_gimmic);
         Assert.True(((OpeningManager)Game).opening_kenta_face[0].activeSelf);
+
+        // A "[" with no "]" after it is a character, not a tag: the scroll must not spin on it.
+        Game.stage_text.First(e => e.event_name == "Opening_01").parameters[0].text = "[b";
+        Thread show = new Thread(() => Game.TextShow("Opening_01", 0)) { IsBackground = true };
+        show.Start();
+        Assert.True(show.Join(5000));
+        Assert.Contains("text \"[b\"", Do("wait 1", "look"));
     }
 
     [Fact]
@@ -155,6 +165,10 @@ public class StageJobsTests : PlayTest
         Assert.Empty(AdManager.Rectangles);
         host.Load("Stage00");
         Assert.Equal("lock", PlayerPrefs.GetString("Hint0"));
+        // Only this scene's hint panel hears the movie: the destroyed one has let go of the event.
+        string again = Do("wait 5", "tap Sc02_Move", "wait 2", "tap BtnHint", "tap BtnHintTab1", "tap BtnMovieYes");
+        Assert.DoesNotContain("couldn't be started", again);
+        Assert.Contains("hint open, tab 1: \"Stage 0 hint02\"", Look());
     }
 
     [Fact]

@@ -30,6 +30,10 @@ public class StartJobsTests : PlayTest
         host.Load("Title");
         Do("tap BtnActClose", "wait 3", "tap BtnSelect", "wait 2");
         Assert.Equal("Select", Scene);
+
+        PlayerPrefs.SetInt("actadrate", 0);   // ads on, but the roll keeps the frame away: the title comes at once
+        host.Load("Title");
+        Assert.Contains("buttons: BtnStart BtnSelect BtnReport BtnPolicy", Do("wait 3", "look"));
     }
 
     [Fact]

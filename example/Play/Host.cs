@@ -211,7 +211,7 @@ namespace Play
             }
             List<string> portraits = new List<string>();
             foreach (UI2DSprite s in new[] { ui.chara.chara_left, ui.chara.chara_center, ui.chara.chara_right })
-                if (s.gameObject.activeInHierarchy) portraits.Add(s.name.Replace("Chara", "").ToLower() + " " + SpriteName(s));
+                if (s.gameObject.activeInHierarchy && s.enabled) portraits.Add(s.name.Replace("Chara", "").ToLower() + " " + SpriteName(s));
             if (portraits.Count > 0) sb.AppendLine("portraits: " + string.Join(", ", portraits));
             if (gm.item.box_state != null && ui.tool.bottom.obj.activeInHierarchy)
             {

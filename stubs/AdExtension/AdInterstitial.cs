@@ -1,5 +1,4 @@
 // Stand-in for the ad library's AdInterstitial, full-screen ads and reward movies (the ad library is not here); global namespace, as the game names it without a using.
-using System;
 using AdExtension;
 using UnityEngine;
 
@@ -7,7 +6,7 @@ public class AdInterstitial : Singleton<AdInterstitial>
 {
     public delegate void MovieEvent(string movietype, MovieState state, object log);
 
-    // Listeners for movie results. A listener whose object has been destroyed is dropped.
+    // Listeners for movie results.
     public static event MovieEvent OnMovieEvent;
 
     // Set by the game before it sends the player out of the app: the next interstitial is skipped.
@@ -44,12 +43,6 @@ public class AdInterstitial : Singleton<AdInterstitial>
     {
         Debug.Log("ad: movie");
         Debug.Log("ad: movie finish");
-        if (OnMovieEvent == null) return;
-        foreach (Delegate d in OnMovieEvent.GetInvocationList())
-        {
-            UnityEngine.Object owner = d.Target as UnityEngine.Object;
-            if (d.Target is UnityEngine.Object && owner == null) { OnMovieEvent -= (MovieEvent)d; continue; }
-            ((MovieEvent)d)("movie", MovieState.FINISH, null);
-        }
+        OnMovieEvent?.Invoke("movie", MovieState.FINISH, null);
     }
 }

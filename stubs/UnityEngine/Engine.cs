@@ -274,6 +274,7 @@ namespace UnityEngine
         {
             if (c is MonoBehaviour b)
             {
+                if (b.awoken) Send(b, "OnDestroy");
                 b.StopAllCoroutines();
                 behaviours.Remove(b);
                 unawoken.Remove(b);
