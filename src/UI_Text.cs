@@ -92,10 +92,7 @@ public class UI_Text : MonoBehaviour
         #region [Scroll_conversion]
         label.text = string.Empty;
         text_completed = false;
-        if (coroutine != null)
-        {
-            StopCoroutine(coroutine);
-        }
+        StopScroll();
         label.text = rebuild_text;
         text_completed = true;
         #endregion
