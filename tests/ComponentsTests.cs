@@ -5,7 +5,7 @@ using Play;
 using UnityEngine;
 using Xunit;
 
-// DESIGN.md section 7, job 20: components no scene of this code starts (their callers are outside
+// Components no scene of this code starts (their callers are outside
 // it), run through their own public calls on the stand-in engine.
 public class ComponentsTests : IDisposable
 {

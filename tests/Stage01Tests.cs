@@ -4,11 +4,11 @@ using UnityEngine;
 using UnityEngine.Events;
 using Xunit;
 
-// DESIGN.md section 7, job 13: Stage01 played from start to clear; and St01_Input's rules.
+// Stage01 played from start to clear; and St01_Input's rules.
 public class Stage01Tests : PlayTest
 {
     [Fact]
-    public void Job13_Stage01GlovesGrassMarkLockPassBoyToClear()
+    public void Stage01GlovesGrassMarkLockPassBoyToClear()
     {
         host.Load("Stage01");
         Assert.Contains("close-up TextUp\ntext \"Intro 0\"", Do("wait 5", "look"));

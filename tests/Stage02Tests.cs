@@ -4,7 +4,7 @@ using Play;
 using UnityEngine;
 using Xunit;
 
-// Stage02 (DESIGN.md section 7, job 14) played from start to clear, and BaseBall's rules.
+// Stage02 played from start to clear, and BaseBall's rules.
 public class Stage02Tests : PlayTest
 {
     /// <summary>One at-bat: power, pitch, swing, the bat meets the ball, which rests in zone (none: an out).</summary>

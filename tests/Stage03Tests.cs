@@ -3,11 +3,11 @@ using Play;
 using UnityEngine;
 using Xunit;
 
-// DESIGN.md section 7, job 15: Stage03 played to the clear; then St03_Input's and St03_Keyboard's rules.
+// Stage03 played to the clear; then St03_Input's and St03_Keyboard's rules.
 public class Stage03Tests : PlayTest
 {
     [Fact]
-    public void Job15_Stage03PrintTogglesKeyboardAndWaterToClear()
+    public void Stage03PrintTogglesKeyboardAndWaterToClear()
     {
         host.Load("Stage03");
         Assert.Contains("text \"Intro 0\"", Do("wait 6", "look"));

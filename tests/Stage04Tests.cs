@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// DESIGN.md section 7, job 16: Stage04 (planes, keyboard) played from start to clear through Play.
+// Stage04 (planes, keyboard) played from start to clear through Play.
 public class Stage04Tests : PlayTest
 {
     // Tear a paper off the note pad in room 0's note close-up.
@@ -12,7 +12,7 @@ public class Stage04Tests : PlayTest
     string Text(string line) { return "text \"" + line + "\""; }
 
     [Fact]
-    public void Job16_Stage04PlanesCardKeyboardCandyAndLastFlightToClear()
+    public void Stage04PlanesCardKeyboardCandyAndLastFlightToClear()
     {
         host.Load("Stage04");
         Do("wait 5", "tap BtnBack");

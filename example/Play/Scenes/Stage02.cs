@@ -48,7 +48,7 @@ namespace Play
             BuildSnacks(r, m);
             BuildBaseBall(r, m);
 
-            // The close-up the code opens after the baseball game (GAPS.md D: TextShow, not TextUp).
+            // The close-up the code opens after the baseball game (TextShow, not TextUp).
             r.CloseUp("TextShow");
 
             r.Item("item_snack_01", "item_snack_01 description");

@@ -4,12 +4,12 @@ using Play;
 using UnityEngine;
 using Xunit;
 
-// DESIGN.md section 7, jobs 4 to 11 (a stage's common parts), played on Stage00 through Play's Host.
-// Job 12, the Stage00 test scene itself: its item get and use in Job07, its clear in Job10.
-public class StageJobsTests : PlayTest
+// A stage's common parts, played on the Stage00 test scene through Play's Host; its item get and
+// use in ItemsGetSelectDescribeUseAndBoxFull, its clear in StageClearSavesLogsShowsClearAndJointNextRetry.
+public class Stage00Tests : PlayTest
 {
     [Fact]
-    public void Job04_RoomMovesByMoveObjectsAndArrowsWithFadesSoundAndLocation()
+    public void RoomMovesByMoveObjectsAndArrowsWithFadesSoundAndLocation()
     {
         host.Load("Stage00");
         Do("wait 5");
@@ -32,7 +32,7 @@ public class StageJobsTests : PlayTest
     }
 
     [Fact]
-    public void Job05_CloseUpsOpenChangeBackCloseBoxesBookAndDog()
+    public void CloseUpsOpenChangeBackCloseBoxesBookAndDog()
     {
         Stage00Room3();
         UpscreenManager up = Game.up_screen;
@@ -69,7 +69,7 @@ public class StageJobsTests : PlayTest
     }
 
     [Fact]
-    public void Job07_ItemsGetSelectDescribeUseAndBoxFull()
+    public void ItemsGetSelectDescribeUseAndBoxFull()
     {
         Stage00Room3();
         string got = Do("tap Dummy", "wait 1", "look");
@@ -98,7 +98,7 @@ public class StageJobsTests : PlayTest
     }
 
     [Fact]
-    public void Job06_DialogueIsCoveredOnOpening()
+    public void DialogueIsCoveredOnOpening()
     {
         host.Load("Opening");
         Do("wait 3");
@@ -129,7 +129,7 @@ public class StageJobsTests : PlayTest
     }
 
     [Fact]
-    public void Job08_MenuWithItsAdsAndTitleSelectRetry()
+    public void MenuWithItsAdsAndTitleSelectRetry()
     {
         Stage00Room3();
         Assert.Contains("menu open", Do("tap BtnMenu", "look"));
@@ -149,7 +149,7 @@ public class StageJobsTests : PlayTest
     }
 
     [Fact]
-    public void Job09_HintsTabsLockMovieUnlockAndTexts()
+    public void HintsTabsLockMovieUnlockAndTexts()
     {
         Stage00Room3();
         Assert.Contains("hint open, tab 0: \"Stage 0 hint01\"", Do("tap BtnHint", "look"));
@@ -172,7 +172,7 @@ public class StageJobsTests : PlayTest
     }
 
     [Fact]
-    public void Job10_StageClearSavesLogsShowsClearAndJointNextRetry()
+    public void StageClearSavesLogsShowsClearAndJointNextRetry()
     {
         Stage00Room3();
         Do("tap ClearTest");
@@ -189,7 +189,7 @@ public class StageJobsTests : PlayTest
     }
 
     [Fact]
-    public void Job11_PauseAndResume()
+    public void PauseAndResume()
     {
         string scene = Scenes.Table.ContainsKey("Stage01") ? "Stage01" : "Stage00";
         host.Load(scene);

@@ -4,11 +4,11 @@ using Act;
 using UnityEngine;
 using Xunit;
 
-// DESIGN.md section 7, jobs 1, 2, 3, 19 and 21, played through Play's Host.
-public class StartJobsTests : PlayTest
+// Title, Opening, Select, Ending and the TextEvent export, played through Play's Host.
+public class TitleOpeningSelectEndingTests : PlayTest
 {
     [Fact]
-    public void Job01_TitleBootsShowsPromotedFrameButtonsPolicyStartAndSelect()
+    public void TitleBootsShowsPromotedFrameButtonsPolicyStartAndSelect()
     {
         host.Load("Title");
         WebViewObject web = Engine.Objects.Select(o => o.GetComponent<WebViewObject>()).Single(w => w != null);
@@ -37,7 +37,7 @@ public class StartJobsTests : PlayTest
     }
 
     [Fact]
-    public void Job02_OpeningStepsThroughItsStoryToStage01()
+    public void OpeningStepsThroughItsStoryToStage01()
     {
         host.Load("Opening");
         var m = (OpeningManager)Game;
@@ -64,7 +64,7 @@ public class StartJobsTests : PlayTest
     }
 
     [Fact]
-    public void Job03_SelectOpensStagesBySavedClearsPicksOneAndRollsTheInterstitial()
+    public void SelectOpensStagesBySavedClearsPicksOneAndRollsTheInterstitial()
     {
         PlayerPrefs.SetString("ClearStage1", "Clear");
         PlayerPrefs.SetString("ClearStage2", "Clear");
@@ -87,7 +87,7 @@ public class StartJobsTests : PlayTest
     }
 
     [Fact]
-    public void Job19_EndingShowsResultReviewPromptAndOpensItsLinks()
+    public void EndingShowsResultReviewPromptAndOpensItsLinks()
     {
         host.Load("Ending");
         Assert.Equal("title", AudioController.CurrentMusic);
@@ -110,7 +110,7 @@ public class StartJobsTests : PlayTest
     }
 
     [Fact]
-    public void Job21_ExportWritesTheTextEventToDataPath()
+    public void ExportWritesTheTextEventToDataPath()
     {
         host.Load("Opening");
         Assert.Contains("export: " + dir + "/Opening_01.txt", Do("export Opening_01"));
