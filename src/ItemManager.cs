@@ -105,7 +105,6 @@ public class ItemManager : MonoBehaviour {
     /// <param name="state">State.</param>
     public void ChangeItemState (int box_num, string state = "") {
         Debug.Log (box_state[box_num]);
-        string item_name = box_state[box_num];
         // Only one select frame is ever lit, so every frame is hidden first.
         for (int i = 0; i < item_select.Count; i++) {
             item_select[i].SetActive (false);

@@ -58,10 +58,6 @@ public class OpeningManager : GameManager
     protected override void Gimmic(Transform obj3d = null, Transform obj2d = null)
     {
         base.Gimmic(obj3d, obj2d);
-        string obj3s = string.Empty;
-        string obj2s = string.Empty;
-        if (obj3d != null) obj3s = obj3d.name;
-        if (obj2d != null) obj2s = obj2d.name;
     }
     #endregion
     #region [Button Behaviour]

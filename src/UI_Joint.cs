@@ -6,7 +6,6 @@ public class UI_Joint : MonoBehaviour {
     public UISprite st_num_01;
 
     public void Init () {
-        int tens_place = SingletonMonoBehaviour<GameManager>.Instance.stage_num / 10 % 10;
         int one_place = SingletonMonoBehaviour<GameManager>.Instance.stage_num % 10;
 
         // Only the ones digit is shown, so stage 12 shows the "stage_num_02" sprite.

@@ -10,7 +10,6 @@ public class UI_Menu : MonoBehaviour {
     public UISprite st_num_01;
 
     public void Init () {
-        int tens_place = SingletonMonoBehaviour<GameManager>.Instance.stage_num / 10 % 10;
         int one_place = SingletonMonoBehaviour<GameManager>.Instance.stage_num % 10;
 
         // Only the ones digit is used, so stages 3 and 13 show the same "stage_num_03" sprite.

@@ -78,8 +78,6 @@ public class UI_Toolbar : MonoBehaviour
 
         UI2DSprite toptool = top.obj.GetComponent<UI2DSprite>();
         UI2DSprite bottomtool = bottom.obj.GetComponent<UI2DSprite>();
-        UI2DSprite movetool = move.obj.GetComponent<UI2DSprite>();
-        UI2DSprite actiontool = action.obj.GetComponent<UI2DSprite>();
 
         //StageSelect
         if (SingletonMonoBehaviour<GameManager>.Instance.stage_num == -1)
@@ -237,8 +235,6 @@ public class UI_Toolbar : MonoBehaviour
     {
         UI2DSprite toolbar = top.obj.GetComponent<UI2DSprite>();
         UI2DSprite toolbar_bottom = bottom.obj.GetComponent<UI2DSprite>();
-        UI2DSprite toolbar_over = move.obj.GetComponent<UI2DSprite>();
-        UI2DSprite toolbar_action = action.obj.GetComponent<UI2DSprite>();
 
         toolbar.topAnchor.absolute = 0;
         toolbar.bottomAnchor.absolute = -256;
