@@ -123,8 +123,7 @@ public class Manager01 : GameManager {
 	public override void TapBtnAction() {
 		base.TapBtnAction();
 
-		string tap_gimmic = ui.text.text_gimmic;
-		switch (tap_gimmic) {
+		switch (ui.text.text_gimmic) {
 			default:
 			break;
 		}

@@ -91,24 +91,20 @@ public class St01_Input : MonoBehaviour {
 	void ToggleElement(int num) {
 		// スプライト
 		if (mode == Mode.Sprite) {
-			var input_sprt = input_objs[num].GetComponent<SpriteController>();
-			input_sprt.ChangeNum(input_num[num]);
+			input_objs[num].GetComponent<SpriteController>().ChangeNum(input_num[num]);
 		}
 		// 色
 		else if (mode == Mode.Color) {
-			var input_col = input_objs[num].GetComponent<SpriteRenderer>();
 			// change_color and change_transform need at least input_max entries.
-			input_col.color = change_color[ input_num[num] ];
+			input_objs[num].GetComponent<SpriteRenderer>().color = change_color[ input_num[num] ];
 		}
 		// 位置
 		else if (mode == Mode.Position) {
-			var input_pos = input_objs[num].transform;
-			input_pos.localPosition = change_transform[ input_num[num] ];
+			input_objs[num].transform.localPosition = change_transform[ input_num[num] ];
 		}
 		// 回転
 		else if (mode == Mode.Rotation) {
-			var input_rota = input_objs[num].transform;
-			input_rota.localEulerAngles = change_transform[ input_num[num] ];
+			input_objs[num].transform.localEulerAngles = change_transform[ input_num[num] ];
 		}
 	}
 

@@ -85,22 +85,18 @@ public class St03_Input : MonoBehaviour
         switch (mode)
         {
             case Mode.Sprite:
-                SpriteController change = input_objs[num].GetComponent<SpriteController>();
-                change.ChangeNum(input_num[num]);
+                input_objs[num].GetComponent<SpriteController>().ChangeNum(input_num[num]);
                 change_sprt_02[num].ChangeNum(input_num[num]);
                 change_sprt_03[num].ChangeNum(input_num[num]);
                 break;
             case Mode.Color:
-                SpriteRenderer renderer_color = input_objs[num].GetComponent<SpriteRenderer>();
-                renderer_color.color = change_color[input_num[num]];
+                input_objs[num].GetComponent<SpriteRenderer>().color = change_color[input_num[num]];
                 break;
             case Mode.Position:
-                Transform position = input_objs[num].transform;
-                position.localPosition = change_transform[input_num[num]];
+                input_objs[num].transform.localPosition = change_transform[input_num[num]];
                 break;
             case Mode.Rotation:
-                Transform rotation = input_objs[num].transform;
-                rotation.localEulerAngles = change_transform[input_num[num]];
+                input_objs[num].transform.localEulerAngles = change_transform[input_num[num]];
                 break;
             default:
                 break;

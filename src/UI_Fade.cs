@@ -21,8 +21,7 @@ public class UI_Fade : MonoBehaviour {
         // The collider, if there is one, is switched on before fading in, so the panel takes
         // presses from the start.
         if (tween.GetComponent<Collider2D> () != null) {
-            Collider2D col2d = tween.GetComponent<Collider2D> ();
-            col2d.enabled = true;
+            tween.GetComponent<Collider2D> ().enabled = true;
         }
         tween.from = alpha;
         tween.to = 1;
@@ -44,8 +43,7 @@ public class UI_Fade : MonoBehaviour {
         // The collider is switched off only after the fade ends, so the panel takes presses until
         // then.
         if (tween.GetComponent<Collider2D> () != null) {
-            Collider2D col2d = tween.GetComponent<Collider2D> ();
-            col2d.enabled = false;
+            tween.GetComponent<Collider2D> ().enabled = false;
         }
     }
 }
