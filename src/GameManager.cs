@@ -297,8 +297,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
                 // Any string other than left, right or center must be a screen index, as
                 // start_location is at startup. The screen changes at once with no fade.
                 // Non-numeric text makes int.Parse throw.
-                int locnum = int.Parse(move);
-                screen.ScreenMove(locnum);
+                screen.ScreenMove(int.Parse(move));
                 break;
         }
 
@@ -565,7 +564,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
             text_pointer++;
             StartCoroutine(TextRun(text_event, text_pointer, "scroll"));
         }
-        else if (!ui.text.text_completed)
+        else
         {
             StartCoroutine(TextRun(text_event, text_pointer, "skip"));
         }
@@ -699,9 +698,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
 
     void TextCharacter(SelectCharacter select_chara, SelectSituation select_situ)
     {
-        string chara_name = string.Empty;
-
-        chara_name = ui.chara.CharacterName(select_chara);
+        string chara_name = ui.chara.CharacterName(select_chara);
         ui.chara.name_text.Change("tool_text_name_" + chara_name);
 
         switch (select_situ)
@@ -864,22 +861,22 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
 
     void Next_Retry(string mode)
     {
-        int stage_1 = 0;
-        int stage_2 = 0;
+        int stage_tens = 0;
+        int stage_ones = 0;
 
         if (mode == "next")
         {
             // Only the tens and ones digits are kept to rebuild a two-digit name. Next from 7
             // loads "Stage08", next from 9 loads "Stage10", and retry on 12 reloads "Stage12".
-            stage_1 = ((stage_num + 1) / 10) % 10;
-            stage_2 = (stage_num + 1) % 10;
+            stage_tens = ((stage_num + 1) / 10) % 10;
+            stage_ones = (stage_num + 1) % 10;
         }
         else if (mode == "retry")
         {
-            stage_1 = (stage_num / 10) % 10;
-            stage_2 = stage_num % 10;
+            stage_tens = (stage_num / 10) % 10;
+            stage_ones = stage_num % 10;
         }
-        SceneManager.LoadScene("Stage" + stage_1 + "" + stage_2);
+        SceneManager.LoadScene("Stage" + stage_tens + stage_ones);
     }
     #endregion
 

@@ -34,10 +34,9 @@ public class SelectManager : GameManager
         if (!btn.system_limiter)
         {
             AudioController.Play("btn_start");
-            string tmp_num = string.Empty;
             // A button named "BtnStage03" loads scene "Stage03", so button names must carry the
             // scene suffix.
-            tmp_num = obj.name.Replace("BtnStage", string.Empty);
+            string tmp_num = obj.name.Replace("BtnStage", string.Empty);
 
             StartCoroutine(SceneMove("Stage" + tmp_num, ui.top_fade.FadeIn(2f, 0f)));
 

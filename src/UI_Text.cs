@@ -47,13 +47,12 @@ public class UI_Text : MonoBehaviour
     /// </summary>
     public IEnumerator TextScrollShow(UILabel label, TextEvent text_event, int text_num)
     {
-        List<string> temp_text = new List<string>();
         text_gimmic = string.Empty;
         // Tags are applied before the split, so wait markup is already inline when TextScroll
         // reads it.
         string rebuild_text = TextRebuild(text_event.parameters[text_num]);
 
-        temp_text = TextLineSplit(rebuild_text);
+        List<string> temp_text = TextLineSplit(rebuild_text);
         label.text = string.Empty;
         text_completed = false;
 
@@ -85,7 +84,6 @@ public class UI_Text : MonoBehaviour
     /// </summary>
     public void TextSkipShow(UILabel label, TextEvent text_event, int text_num)
     {
-        List<string> temp_text = new List<string>();
         text_gimmic = string.Empty;
         string rebuild_text = TextRebuild(text_event.parameters[text_num], true);
 
@@ -166,7 +164,6 @@ public class UI_Text : MonoBehaviour
                     add_text.Length,
                     "[-]"
                 );
-                target_chunk.Replace(tag_target, add_text);
                 split_list.Add(target_chunk);
                 rebuild_list.Add(target_chunk.Replace(tag_target, add_text));
             }
@@ -209,7 +206,7 @@ public class UI_Text : MonoBehaviour
         }
         #endregion
 
-        split_list.Add(sprit_text.Substring(0, sprit_text.Length));
+        split_list.Add(sprit_text);
 
         return split_list;
     }
