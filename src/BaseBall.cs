@@ -12,7 +12,7 @@ public class BaseBall : MonoBehaviour {
 	private int[] runner_now = {-1,-1,-1};
 	private bool limit_bat;
 	private bool ball_check = false;
-	private float ball_count;
+	private float ball_timer;
 
 	public TweenRotation bat;
     public Rigidbody ball;
@@ -52,16 +52,16 @@ public class BaseBall : MonoBehaviour {
 
     private void Start() {
         ball_pos = ball.gameObject.transform.localPosition;
-		text_judge_pos = text_judge.gameObject.transform.localPosition;
+		text_judge_pos = text_judge.transform.localPosition;
     }
 	
 	private void FixedUpdate() {
 		if (ball_check) {
-			ball_count += Time.deltaTime;
+			ball_timer += Time.deltaTime;
 			// 2 s after a hit the ball is judged by the trigger it rests in; BallCheck treats an
 			// empty name as an out.
-			if (ball_count >= 2.0f) {
-				ball_count = 0f;
+			if (ball_timer >= 2.0f) {
+				ball_timer = 0f;
 				ball_check = false;
 				BallCheck(ball.GetComponent<UnityPhysicsTrigger2>());
 			}
@@ -427,7 +427,7 @@ public class BaseBall : MonoBehaviour {
 			ball.drag = 2.5f;
 			ball.AddForce(bat_rota, bat_power, 0);
 
-		} else { return;}
+		}
     }
 
     private void PhysicCheck(UnityPhysicsTrigger obj) {
