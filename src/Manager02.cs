@@ -406,13 +406,13 @@ public class Manager02 : GameManager
         AudioController.Play("btn_tap");
         // EventMode is released 0.1 s after the No tap, not in the same frame, while the action
         // tool is restored at once.
-        StartCoroutine(InvokeScreenActive());
+        StartCoroutine(InvokeEventModeOff());
         ui.tool.action.obj.SetActive(true);
         st02_base_select.SetActive(false);
         UpscreenClose();
     }
 
-    IEnumerator InvokeScreenActive()
+    IEnumerator InvokeEventModeOff()
     {
         yield return new WaitForSeconds(0.1f);
         EventMode(false);

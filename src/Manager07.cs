@@ -503,7 +503,7 @@ public class Manager07 : GameManager {
     private void InputCheck02() {
         string set_num = string.Empty;
         for (int i = 0; i < st07_ball_obj.Length; i++) {
-            set_num += st07_ball_obj[i].GetComponent<SpriteController>().GetNowSpriteNum();
+            set_num += st07_ball_obj[i].GetNowSpriteNum();
         }
         // "21034" means marbles 3,2,1,4,5 from slot 0 to slot 4.
         if (set_num == "21034") {

@@ -7,14 +7,14 @@ public class SpriteController : MonoBehaviour
     [SerializeField] private SpriteRenderer unity_sprite;
 
     public List<Sprite> sprites;
-    private List<string> name = new List<string>();
+    private List<string> sprite_names = new List<string>();
 
     #region [PublicMethod]
     private void Awake()
     {
         for (int i = 0; i < sprites.Count; i++)
         {
-            name.Add(sprites[i].name);
+            sprite_names.Add(sprites[i].name);
         }
     }
 
@@ -26,7 +26,7 @@ public class SpriteController : MonoBehaviour
     {
         for (int i = 0; i < sprites.Count; i++)
         {
-            if (name[i] == sprite_name)
+            if (sprite_names[i] == sprite_name)
             {
                 unity_sprite.sprite = sprites[i];
                 return;
@@ -54,7 +54,7 @@ public class SpriteController : MonoBehaviour
     {
         for (int i = 0; i < sprites.Count; i++)
         {
-            if (name[i] == unity_sprite.sprite.name)
+            if (sprite_names[i] == unity_sprite.sprite.name)
             {
                 return i;
             }

@@ -20,20 +20,20 @@ public class TextEvent : ScriptableObject {
         //引数にはファイル名を指定
         //アセットのパスとファイル名＋.txtで設定すれば書き出し場所を指定できる。
         System.IO.StreamWriter sw = new System.IO.StreamWriter( UnityEngine.Application.dataPath + "/" + event_name + ".txt", false );
-        string text_name = string.Empty;
+        string export_text = string.Empty;
         for (int i = 0; i < parameters.Count; i++) {
             string _character = parameters[i].character.ToString();
             string _text = parameters[i].text;
             // A None entry drops its text and adds only blank lines.
             if (parameters[i].character == SelectCharacter.None) {
-                text_name += "\n\n\n\n";
+                export_text += "\n\n\n\n";
             } else {
                 // Format per entry: "Name:" line, text, blank line.
-                text_name += _character + ":\n" + _text + "\n\n";
+                export_text += _character + ":\n" + _text + "\n\n";
             }
         }
         // WriteLine appends one more newline after the whole block.
-        sw.WriteLine( text_name );
+        sw.WriteLine( export_text );
         sw.Flush();
         sw.Close();
     }

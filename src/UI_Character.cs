@@ -142,7 +142,7 @@ public class UI_Character : MonoBehaviour {
             return;
         }
         // Opaque white shows the sprite in its own colours.
-        chara_sprt.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
+        chara_sprt.color = Color.white;
     }
 
     /// <summary>

@@ -10,15 +10,13 @@ public class UI_Clear : MonoBehaviour {
     public GameObject btn_clear;
 
     public void Init () {
-        int tens_place = SingletonMonoBehaviour<GameManager>.Instance.stage_num / 10 % 10;
-        int one_place = SingletonMonoBehaviour<GameManager>.Instance.stage_num % 10;
         // The base starts fully hidden as black, and the clear button as white with zero alpha.
-        Color alpha_zero = new Color (0, 0, 0, 0);
-        Color alpha_one = new Color (1, 1, 1, 0);
+        Color clear_black = new Color (0, 0, 0, 0);
+        Color clear_white = new Color (1, 1, 1, 0);
         UI2DSprite tw = bases.GetComponent<UI2DSprite> ();
         UI2DSprite tw1 = btn_clear.GetComponent<UI2DSprite> ();
-        tw.color = alpha_zero;
-        tw1.color = alpha_one;
+        tw.color = clear_black;
+        tw1.color = clear_white;
     }
 
     //クリア表示アニメーション

@@ -7,14 +7,14 @@ public class UI_SpriteController : MonoBehaviour
     [SerializeField]
     private UI2DSprite unity_sprite;
     public List<Sprite> sprites;
-    private List<string> name = new List<string>();
+    private List<string> sprite_names = new List<string>();
 
     #region [Public Method]
     void Awake()
     {
         for (int i = 0; i < sprites.Count; i++)
         {
-            name.Add(sprites[i].name);
+            sprite_names.Add(sprites[i].name);
         }
     }
 
@@ -26,7 +26,7 @@ public class UI_SpriteController : MonoBehaviour
     {
         for (int i = 0; i < sprites.Count; i++)
         {
-            if (name[i] == sprite_name)
+            if (sprite_names[i] == sprite_name)
             {
                 unity_sprite.sprite2D = sprites[i];
                 return;
@@ -50,7 +50,7 @@ public class UI_SpriteController : MonoBehaviour
     {
         for (int i = 0; i < sprites.Count; i++)
         {
-            if (name[i] == unity_sprite.sprite2D.name)
+            if (sprite_names[i] == unity_sprite.sprite2D.name)
             {
                 return i;
             }

@@ -62,7 +62,7 @@ public class UnityPhysicsTrigger2 : MonoBehaviour
         {
             // Only the exit of the tracked object clears the name and fires, and it fires once
             // even if the list holds duplicate names.
-            if (obj.transform.name == target[i].transform.name && obj.transform.name == target[i].transform.name && object_name == obj.transform.name)
+            if (obj.transform.name == target[i].transform.name && object_name == obj.transform.name)
             {
                 object_name = string.Empty;
                 Exit_Event.Invoke();
