@@ -57,10 +57,7 @@ public class UI_Text : MonoBehaviour
         text_completed = false;
 
         //コルーチンのスタック回避
-        if (coroutine != null)
-        {
-            StopCoroutine(coroutine);
-        }
+        StopScroll();
 
         for (int i = 0; i < temp_text.Count; i++)
         {
